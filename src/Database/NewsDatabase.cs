@@ -9,6 +9,8 @@ namespace GaldeLio.MyriadNewsDatabaseCore6.Database;
 
 public partial class NewsDatabase : INotifyPropertyChanged, INewsDatabase
 {
+    public event PropertyChangedEventHandler PropertyChanged;
+
     /// <summary>
     /// Delegate types for the events this database raises; each handler gets the sender and the
     /// affected item or housekeeping details.

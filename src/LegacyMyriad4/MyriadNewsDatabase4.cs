@@ -1,19 +1,12 @@
 using GaldeLio.MyriadDatabaseCore6.My;
-using GaldeLio.MyriadDatabaseCore6.News.Categories;
 using GaldeLio.MyriadDatabaseCore6.News.Database;
 using GaldeLio.MyriadDatabaseCore6.News.Stories;
-using GaldeLio.MyriadDatabaseCore6.News.Storylists;
-using GaldeLio.MyriadDatabaseCore6.News.Storylists.SearchStorylists;
-using GaldeLio.MyriadNewsDatabaseCore6.News.Categories;
-using GaldeLio.MyriadNewsDatabaseCore6.News.Storylists;
 using System;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
 using System.ComponentModel;
 using System.Data.SqlClient;
 using System.Threading.Tasks;
-using Prism.Commands;
-using Prism.Events;
 
 namespace GaldeLio.MyriadNewsDatabaseCore6.LegacyMyriad4;
 
