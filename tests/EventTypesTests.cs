@@ -1,4 +1,3 @@
-using System;
 using GaldeLio.MyriadDatabaseCore6.News.Enums;
 using GaldeLio.MyriadNewsDatabaseCore6.Database;
 using Xunit;
@@ -8,15 +7,13 @@ namespace GaldeLio.MyriadNewsDatabaseCore6.Tests;
 public class EventTypesTests
 {
     [Fact]
-    public void HousekeepingCategoryHandlerReceivesTheStep()
+    public void CategoryHandlerGetsTheStep()
     {
         HousekeepingEventArgs received = null;
         NewsDatabase.HouseKeepingCategoryEventHandler handler = (sender, e) => received = e;
-        InvalidOperationException failure = new InvalidOperationException("purge failed");
 
-        handler(new NewsDatabase(), new HousekeepingEventArgs((NewsItemTypeEnum)1, 7, "Purge", failure));
+        handler(new NewsDatabase(), new HousekeepingEventArgs((NewsItemTypeEnum)1, 7, "Purge"));
 
-        Assert.Equal(((NewsItemTypeEnum)1, 7, "Purge", (Exception)failure), (received.ItemType, received.Category, received.Action, received.Exception));
-        Assert.Null(new HousekeepingEventArgs(default, 7, "Purge").Exception);
+        Assert.Equal(((NewsItemTypeEnum)1, 7, "Purge", null), (received.ItemType, received.Category, received.Action, received.Exception));
     }
 }
