@@ -64,8 +64,9 @@ public partial class MyriadNewsDatabase4 : INewsDatabase
                             story.Notes = GaldeLio.Common6.DatabaseMethods.SafeItem(storyReader, "Notes", "");
                             // LastModified is read as a string and converted with
                             // Conversions.ToDate, so it goes through Visual Basic date parsing
-                            // rather than the reader's own DateTime mapping.
-                            story.LastModifiedDateUtc = Conversions.ToDate(GaldeLio.Common6.DatabaseMethods.SafeItem(storyReader, "LastModified", (string)null));
+                            // rather than the reader's own DateTime mapping. A missing or null
+                            // value gives DateTime.MinValue, as the other dates do.
+                            story.LastModifiedDateUtc = Conversions.ToDate(GaldeLio.Common6.DatabaseMethods.SafeItem(storyReader, "LastModified", (string)null) ?? (object)DateTime.MinValue);
                             story.StartDateUtc = GaldeLio.Common6.DatabaseMethods.SafeItem(storyReader, "StartDate", DateTime.MinValue);
                             story.EndDateUtc = GaldeLio.Common6.DatabaseMethods.SafeItem(storyReader, "EndDate", DateTime.MinValue);
                             story.DeleteDateUtc = GaldeLio.Common6.DatabaseMethods.SafeItem(storyReader, "KillDate", DateTime.MinValue);
