@@ -107,9 +107,8 @@ public partial class MyriadNewsDatabase4 : INewsDatabase
             // SetProjectError and ClearProjectError bracket the handler so the Visual Basic Err
             // state reflects this exception while it is being logged.
             ProjectData.SetProjectError(ex);
-            Exception i = ex;
-            ___BRDebug.AppendException2(i);
-            GaldeLio.Common6.ObjectResult<Story> errorResult = new GaldeLio.Common6.ObjectResult<Story>(null, string.Format(GaldeLio.MyriadNewsDatabaseCore6.My.Resources.NewsResources.CouldNotReadStoryReferenceValueErrorText, storyRef, i.Message));
+            ___BRDebug.AppendException2(ex);
+            GaldeLio.Common6.ObjectResult<Story> errorResult = new GaldeLio.Common6.ObjectResult<Story>(null, string.Format(GaldeLio.MyriadNewsDatabaseCore6.My.Resources.NewsResources.CouldNotReadStoryReferenceValueErrorText, storyRef, ex.Message));
             ProjectData.ClearProjectError();
             return errorResult;
         }
