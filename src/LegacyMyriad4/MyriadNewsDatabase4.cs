@@ -2,9 +2,7 @@ using GaldeLio.MyriadDatabaseCore6.My;
 using GaldeLio.MyriadDatabaseCore6.News.Database;
 using GaldeLio.MyriadDatabaseCore6.News.Stories;
 using System;
-using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
-using System.ComponentModel;
 using System.Data.SqlClient;
 using System.Threading.Tasks;
 
