@@ -96,7 +96,7 @@ public partial class MyriadNewsDatabase4 : INewsDatabase
                     story.MediaAttachments = await ReadStoryMediaAttachmentsAsync(connection, story.Reference);
                     // Reading speed comes from the current database settings, not from the story
                     // row.
-                    story.WordsPerMinute = (float)DatabaseSettings.ReadWordsPerMinute;
+                    story.WordsPerMinute = DatabaseSettings.ReadWordsPerMinute;
                 }
             }
         }
